@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using Dot.StreamObject;
+
+namespace Ixlelin.Framework.Business
+{
+    /// <summary>
+    /// 讀取儲存的查詢 (ZZUSQL) 為 oZZQLite
+    /// </summary>
+    public class ZZSQLStatement
+    {
+        private StreamContext _Trans;
+        private string _UID_CODE = "";
+        private string _ZZLiveBlock = "";
+        private int _Restrict = 0;
+        private ZZQLite _oZZQLite;
+
+        public StreamContext Trans
+        {
+            get { return _Trans; }
+            set { _Trans = value; }
+        }
+
+        public string UID_CODE
+        {
+            get { return _UID_CODE; }
+            set { _UID_CODE = value; }
+        }
+
+        public string ZZLiveBlock
+        {
+            get { return _ZZLiveBlock; }
+            set { _ZZLiveBlock = value; }
+        }
+
+        public int Restrict
+        {
+            get { return _Restrict; }
+            set { _Restrict = value; }
+        }
+
+        public ZZQLite oZZQLite
+        {
+            get { return _oZZQLite; }
+        }
+
+        public void Process(string cUSQL_CODE)
+        {
+            List<Dictionary<string, object>> aRows = _Trans.Rows("SELECT * FROM ZZUSQL WHERE USQL_CODE = @p0", cUSQL_CODE);
+            if (aRows.Count == 0) { throw new LogisticException(cUSQL_CODE, "DataNotFd", cUSQL_CODE); }
+            _oZZQLite = new ZZQLite(Convert.ToString(aRows[0]["SELECT_LIST"]), Convert.ToString(aRows[0]["FROM_CLAUSE"]), Convert.ToString(aRows[0]["ORDER_CLAUSE"]));
+        }
+    }
+}

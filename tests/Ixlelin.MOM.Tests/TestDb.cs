@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Dot.StreamObject;
+using Ixlelin.Framework.Util;
+using Ixlelin.UserPanel;
+using Mono.Data.Sqlite;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Ixlelin.MOM.Tests
+{
+    /// <summary>
+    /// A fresh database made from the shipped SQL file, where the web.config (the tests' own config) names it
+    /// </summary>
+    public static class TestDb
+    {
+        private static List<StreamContext> _Opened = new List<StreamContext>();
+
+        public static void Fresh()
+        {
+            foreach (StreamContext objTrans in _Opened) { objTrans.Close(); }
+            _Opened.Clear();
+            string cPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ZZGeneral.DbName());
+            Directory.CreateDirectory(Path.GetDirectoryName(cPath));
+            File.Delete(cPath);
+            using (SqliteConnection objConnection = new SqliteConnection("Data Source=" + cPath))
+            {
+                objConnection.Open();
+                SqliteCommand objCommand = objConnection.CreateCommand();
+                objCommand.CommandText = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Ixlelin.sql"));
+                objCommand.ExecuteNonQuery();
+            }
+        }
+
+        public static void Sql(string cSql)
+        {
+            StreamContext objTrans = new StreamContext(ZZGeneral.DbName());
+            objTrans.Execute(cSql);
+            objTrans.Close();
+        }
+
+        public static List<Dictionary<string, object>> Rows(string cSql)
+        {
+            StreamContext objTrans = new StreamContext(ZZGeneral.DbName());
+            List<Dictionary<string, object>> aRows = objTrans.Rows(cSql);
+            objTrans.Close();
+            return aRows;
+        }
+
+        /// <summary>
+        /// UID02813BM as the action sets it up: a Writeable context, the session and the user, then Initialize()
+        /// </summary>
+        public static UID02813BM Logic(string cLOGON_ID)
+        {
+            StreamContext objTrans = new StreamContext(ZZGeneral.DbName());
+            objTrans.Writeable = true;
+            _Opened.Add(objTrans);
+            UID02813BM objLogic = new UID02813BM();
+            objLogic.Trans = objTrans;
+            objLogic.ZZLiveBlock = "DEMO-LIVE-BLOCK";
+            objLogic.ZZLOGON_ID = cLOGON_ID;
+            objLogic.Initialize();
+            return objLogic;
+        }
+
+        public static UID02813BE Line(string cMMI_NO, string cITEM_NO, string cUOM_CODE, decimal dQty)
+        {
+            UID02813BE objEntity = new UID02813BE();
+            objEntity.MMI_NO = cMMI_NO;
+            objEntity.ITEM_NO = cITEM_NO;
+            objEntity.UOM_CODE = cUOM_CODE;
+            objEntity.TRANS_QTY = dQty;
+            return objEntity;
+        }
+    }
+}
