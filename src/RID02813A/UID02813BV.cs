@@ -791,6 +791,11 @@ public class UID02813BV
         set { objWebPanels = value; }
     }
 
+    public WebCellsPanel ZZWebCellsPanel
+    {
+        get { return _WebCellsPanel; }
+    }
+
     public String DbName
     {
         get { return _DbName; }

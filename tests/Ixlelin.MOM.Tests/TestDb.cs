@@ -17,14 +17,18 @@ namespace Ixlelin.MOM.Tests
     {
         private static List<StreamContext> _Opened = new List<StreamContext>();
 
+        /// <summary>
+        /// read once: once the ASP.NET host is made, this domain's configuration no longer reads the file
+        /// </summary>
+        private static readonly string DB_PATH = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ZZGeneral.DbName());
+
         public static void Fresh()
         {
             foreach (StreamContext objTrans in _Opened) { objTrans.Close(); }
             _Opened.Clear();
-            string cPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ZZGeneral.DbName());
-            Directory.CreateDirectory(Path.GetDirectoryName(cPath));
-            File.Delete(cPath);
-            using (SqliteConnection objConnection = new SqliteConnection("Data Source=" + cPath))
+            Directory.CreateDirectory(Path.GetDirectoryName(DB_PATH));
+            File.Delete(DB_PATH);
+            using (SqliteConnection objConnection = new SqliteConnection("Data Source=" + DB_PATH))
             {
                 objConnection.Open();
                 SqliteCommand objCommand = objConnection.CreateCommand();
@@ -35,14 +39,14 @@ namespace Ixlelin.MOM.Tests
 
         public static void Sql(string cSql)
         {
-            StreamContext objTrans = new StreamContext(ZZGeneral.DbName());
+            StreamContext objTrans = new StreamContext(DB_PATH);
             objTrans.Execute(cSql);
             objTrans.Close();
         }
 
         public static List<Dictionary<string, object>> Rows(string cSql)
         {
-            StreamContext objTrans = new StreamContext(ZZGeneral.DbName());
+            StreamContext objTrans = new StreamContext(DB_PATH);
             List<Dictionary<string, object>> aRows = objTrans.Rows(cSql);
             objTrans.Close();
             return aRows;
@@ -53,7 +57,7 @@ namespace Ixlelin.MOM.Tests
         /// </summary>
         public static UID02813BM Logic(string cLOGON_ID)
         {
-            StreamContext objTrans = new StreamContext(ZZGeneral.DbName());
+            StreamContext objTrans = new StreamContext(DB_PATH);
             objTrans.Writeable = true;
             _Opened.Add(objTrans);
             UID02813BM objLogic = new UID02813BM();

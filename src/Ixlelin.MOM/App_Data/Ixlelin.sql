@@ -102,9 +102,10 @@ CREATE TABLE ZZUSQL (USQL_CODE TEXT NOT NULL PRIMARY KEY, SELECT_LIST TEXT NOT N
 CREATE TABLE ZZPANEL (LIVE_BLOCK TEXT NOT NULL, UID_CODE TEXT NOT NULL, PANEL_KEY TEXT NOT NULL, PANEL_VALUE TEXT NOT NULL DEFAULT '', PRIMARY KEY (LIVE_BLOCK, UID_CODE, PANEL_KEY));
 -- tabs of a document
 CREATE TABLE ZZTAB (TAB_GROUP TEXT NOT NULL, UID_CODE TEXT NOT NULL, ORDINAL INTEGER NOT NULL DEFAULT 0, LABEL_ID TEXT NOT NULL DEFAULT '', PAGE_URL TEXT NOT NULL DEFAULT '', PRIMARY KEY (TAB_GROUP, UID_CODE));
--- toolbar buttons: the event posted, the view state it goes to, and the view / data state it is offered in
+-- toolbar buttons: the event posted, the view state it goes to, the view / data state it is offered in, whether it clears the form
 CREATE TABLE ZZBTNS (BTNS_CODE TEXT NOT NULL, BTN_CODE TEXT NOT NULL, BTN_CLASS_CODE TEXT NOT NULL DEFAULT '', ORDINAL INTEGER NOT NULL DEFAULT 0, LABEL_ID TEXT NOT NULL DEFAULT '',
-    EVENT_ARGS TEXT NOT NULL DEFAULT '', EVENT_STATUS TEXT NOT NULL DEFAULT '', VIEW_STATUS_CODE TEXT NOT NULL DEFAULT '', DATA_STATUS_CODE TEXT NOT NULL DEFAULT '', PRIMARY KEY (BTNS_CODE, BTN_CODE));
+    EVENT_ARGS TEXT NOT NULL DEFAULT '', EVENT_STATUS TEXT NOT NULL DEFAULT '', VIEW_STATUS_CODE TEXT NOT NULL DEFAULT '', DATA_STATUS_CODE TEXT NOT NULL DEFAULT '',
+    CLEAR_FORM TEXT NOT NULL DEFAULT '', PRIMARY KEY (BTNS_CODE, BTN_CODE));
 -- custom fields of a screen
 CREATE TABLE ZZCDF (UID_CODE TEXT NOT NULL, CDF_CODE TEXT NOT NULL, CDF_TP_CODE TEXT NOT NULL DEFAULT '', CDF_LENGTH INTEGER NOT NULL DEFAULT 10, DECIMAL_POINT INTEGER NOT NULL DEFAULT 0,
     STATUS_CODE TEXT NOT NULL DEFAULT '', COLUMN_NULLABLE TEXT NOT NULL DEFAULT 'YES', LABEL_ID TEXT NOT NULL DEFAULT '', CDF_NAME01 TEXT NOT NULL DEFAULT '', ORDINAL INTEGER NOT NULL DEFAULT 0,
@@ -173,7 +174,11 @@ INSERT INTO ZZCAPTION (UID_CODE, LABEL_ID, CAPTION) VALUES
     ('UID02813B', 'lbl_UZCHG_USER', 'Changed by'),
     ('UID02813B', 'lbl_UXDIR_CODE', 'Attachments'),
     ('UID02813B', 'lbl_XUID_CODE', 'Screen'),
-    ('UID02813B', 'UID02813B', 'Other receipt lines'),
+    ('UID02813B', 'lbl_UID02813B', 'Other receipt lines'),
+    ('UID02813A', 'lbl_UID02813A', 'Other receipt'),
+    ('', 'btn_First', 'First'), ('', 'btn_Prev', 'Previous'), ('', 'btn_Next', 'Next'), ('', 'btn_Last', 'Last'),
+    ('', 'btn_New', 'New'), ('', 'btn_Edit', 'Edit'), ('', 'btn_Save', 'Save'), ('', 'btn_Delete', 'Delete'),
+    ('', 'btn_Cancel', 'Cancel'), ('', 'btn_Lookup', 'Find'),
     ('', 'lbl_Date_Column_Title', 'yyyy-mm-dd'),
     ('', 'DataMiss', 'must be filled in'),
     ('', 'DataNotFd', 'not found'),
@@ -185,3 +190,17 @@ INSERT INTO ZZCAPTION (UID_CODE, LABEL_ID, CAPTION) VALUES
     ('', 'NotAddnewRight', 'you have no right to add lines'),
     ('', 'NotUpdateRight', 'you have no right to change lines'),
     ('', 'NotDeleteRight', 'you have no right to delete lines');
+INSERT INTO ZZTAB (TAB_GROUP, UID_CODE, ORDINAL, LABEL_ID, PAGE_URL) VALUES
+    ('RID02813A', 'UID02813A', 1, 'lbl_UID02813A', 'UID02813A.aspx'),
+    ('RID02813A', 'UID02813B', 2, 'lbl_UID02813B', 'UID02813B.aspx');
+INSERT INTO ZZBTNS (BTNS_CODE, BTN_CODE, ORDINAL, LABEL_ID, EVENT_ARGS, EVENT_STATUS, VIEW_STATUS_CODE, DATA_STATUS_CODE, CLEAR_FORM) VALUES
+    ('BASIC', 'FIRST', 1, 'btn_First', 'RETRIEVE:FIRST', 'VIEW', 'VIEW', '', ''),
+    ('BASIC', 'PREV', 2, 'btn_Prev', 'RETRIEVE:PREV', 'VIEW', 'VIEW', '', ''),
+    ('BASIC', 'NEXT', 3, 'btn_Next', 'RETRIEVE:NEXT', 'VIEW', 'VIEW', '', ''),
+    ('BASIC', 'LAST', 4, 'btn_Last', 'RETRIEVE:LAST', 'VIEW', 'VIEW', '', ''),
+    ('BASIC', 'NEW', 5, 'btn_New', 'DEFAULT', 'ADDNEW', 'VIEW', '', 'YES'),
+    ('BASIC', 'EDIT', 6, 'btn_Edit', 'RETRIEVE:', 'UPDATE', 'VIEW', 'Verified', ''),
+    ('BASIC', 'SAVE', 7, 'btn_Save', 'SAVE', 'VIEW', 'ADDNEW,UPDATE', '', ''),
+    ('BASIC', 'DELETE', 8, 'btn_Delete', 'DELETE', 'VIEW', 'VIEW', 'Verified', ''),
+    ('BASIC', 'CANCEL', 9, 'btn_Cancel', 'RETRIEVE:CANCEL', 'VIEW', 'ADDNEW,UPDATE', '', '');
+INSERT INTO ZZDEPEND (UID_CODE, FIELD_NAME, DEPEND_FIELD) VALUES ('UID02813B', 'Txt_MMIDTLM_MMI_NO', 'Txt_MMIDTLM_TRANS_UDFX1');

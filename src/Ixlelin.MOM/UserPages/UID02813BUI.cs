@@ -240,6 +240,7 @@ namespace Ixlelin.UserPanel {
 
         public override void OnInit(HttpContext objHttpContext) {
             _UID02813BV.OnInit(objHttpContext);
+            oWebWxfPanel = _UID02813BV.ZZWebCellsPanel;
             DbName = _UID02813BV.DbName;
             DbName = _UID02813BV.DbName;
             ZZEventArgs = _UID02813BV.ZZEventArgs;
