@@ -23,6 +23,9 @@ http {
         listen 127.0.0.1:$PORT;
         root $WEB;
         location / {
+            return 404;
+        }
+        location ~ \.aspx\$ {
             include /etc/nginx/fastcgi_params;
             fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
             fastcgi_param PATH_INFO "";

@@ -33,11 +33,7 @@ namespace Ixlelin.Framework.Business
 
         public void Process()
         {
-            _Depends = new List<VContexts>();
-            foreach (Dictionary<string, object> objRow in _Trans.Rows("SELECT * FROM ZZDEPEND WHERE UID_CODE = @p0", _UID_CODE))
-            {
-                _Depends.Add(new VContexts(objRow));
-            }
+            _Depends = VContexts.Rows(_Trans, "SELECT * FROM ZZDEPEND WHERE UID_CODE = @p0", _UID_CODE);
         }
     }
 }

@@ -33,11 +33,7 @@ namespace Ixlelin.Framework.Business
 
         public void Process()
         {
-            _ZZCDFS = new List<VContexts>();
-            foreach (Dictionary<string, object> objRow in _Trans.Rows("SELECT * FROM ZZCDF WHERE UID_CODE = @p0 ORDER BY ORDINAL", _UID_CODE))
-            {
-                _ZZCDFS.Add(new VContexts(objRow));
-            }
+            _ZZCDFS = VContexts.Rows(_Trans, "SELECT * FROM ZZCDF WHERE UID_CODE = @p0 ORDER BY ORDINAL", _UID_CODE);
         }
     }
 }

@@ -25,21 +25,95 @@ namespace Ixlelin.Framework.UI
         private bool _LINE_REVEAL = false;
         private string _OnBlurEvents = "";
 
-        public string Name { get { return _Name; } set { _Name = value; } }
-        public string Text { get { return _Text; } set { _Text = value ?? ""; } }
-        public string Caption { get { return _Caption; } set { _Caption = value; } }
-        public int Length { get { return _Length; } set { _Length = value; } }
-        public int Height { get { return _Height; } set { _Height = value; } }
-        public int Decimal_Point { get { return _Decimal_Point; } set { _Decimal_Point = value; } }
-        public string STATUS_CODE { get { return _STATUS_CODE; } set { _STATUS_CODE = value; } }
-        public bool Compulsory { get { return _Compulsory; } set { _Compulsory = value; } }
-        public int COLSPAN { get { return _COLSPAN; } set { _COLSPAN = value; } }
-        public int ROWSPAN { get { return _ROWSPAN; } set { _ROWSPAN = value; } }
-        public int Index { get { return _Index; } set { _Index = value; } }
-        public bool NEW_LINE { get { return _NEW_LINE; } set { _NEW_LINE = value; } }
-        public bool NEW_CELL { get { return _NEW_CELL; } set { _NEW_CELL = value; } }
-        public bool LINE_REVEAL { get { return _LINE_REVEAL; } set { _LINE_REVEAL = value; } }
-        public string OnBlurEvents { get { return _OnBlurEvents; } set { _OnBlurEvents = value; } }
+        public string Name
+        {
+            get { return _Name; }
+            set { _Name = value; }
+        }
+
+        public string Text
+        {
+            get { return _Text; }
+            set { _Text = value ?? ""; }
+        }
+
+        public string Caption
+        {
+            get { return _Caption; }
+            set { _Caption = value; }
+        }
+
+        public int Length
+        {
+            get { return _Length; }
+            set { _Length = value; }
+        }
+
+        public int Height
+        {
+            get { return _Height; }
+            set { _Height = value; }
+        }
+
+        public int Decimal_Point
+        {
+            get { return _Decimal_Point; }
+            set { _Decimal_Point = value; }
+        }
+
+        public string STATUS_CODE
+        {
+            get { return _STATUS_CODE; }
+            set { _STATUS_CODE = value; }
+        }
+
+        public bool Compulsory
+        {
+            get { return _Compulsory; }
+            set { _Compulsory = value; }
+        }
+
+        public int COLSPAN
+        {
+            get { return _COLSPAN; }
+            set { _COLSPAN = value; }
+        }
+
+        public int ROWSPAN
+        {
+            get { return _ROWSPAN; }
+            set { _ROWSPAN = value; }
+        }
+
+        public int Index
+        {
+            get { return _Index; }
+            set { _Index = value; }
+        }
+
+        public bool NEW_LINE
+        {
+            get { return _NEW_LINE; }
+            set { _NEW_LINE = value; }
+        }
+
+        public bool NEW_CELL
+        {
+            get { return _NEW_CELL; }
+            set { _NEW_CELL = value; }
+        }
+
+        public bool LINE_REVEAL
+        {
+            get { return _LINE_REVEAL; }
+            set { _LINE_REVEAL = value; }
+        }
+
+        public string OnBlurEvents
+        {
+            get { return _OnBlurEvents; }
+            set { _OnBlurEvents = value; }
+        }
 
         public bool IsHidden
         {
@@ -86,8 +160,17 @@ namespace Ixlelin.Framework.UI
         private WebBrowser _Browser;
         private string _UGET_CODE = "";
 
-        public WebBrowser Browser { get { return _Browser; } set { _Browser = value; } }
-        public string UGET_CODE { get { return _UGET_CODE; } set { _UGET_CODE = value; } }
+        public WebBrowser Browser
+        {
+            get { return _Browser; }
+            set { _Browser = value; }
+        }
+
+        public string UGET_CODE
+        {
+            get { return _UGET_CODE; }
+            set { _UGET_CODE = value; }
+        }
 
         public override string Html(bool bEditable)
         {
@@ -122,7 +205,11 @@ namespace Ixlelin.Framework.UI
     {
         private string _Title = "";
 
-        public string Title { get { return _Title; } set { _Title = value; } }
+        public string Title
+        {
+            get { return _Title; }
+            set { _Title = value; }
+        }
 
         public override string Html(bool bEditable)
         {

@@ -16,10 +16,29 @@ namespace Ixlelin.Framework.UI
         private string _ZZEventArgs = "";
         private string _ZZVIEW_STATUS_CODE = "";
 
-        public StreamContext Trans { get { return _Trans; } set { _Trans = value; } }
-        public string DbName { get { return _DbName; } set { _DbName = value; } }
-        public string ZZEventArgs { get { return _ZZEventArgs; } set { _ZZEventArgs = value ?? ""; } }
-        public string ZZVIEW_STATUS_CODE { get { return _ZZVIEW_STATUS_CODE; } set { _ZZVIEW_STATUS_CODE = value ?? ""; } }
+        public StreamContext Trans
+        {
+            get { return _Trans; }
+            set { _Trans = value; }
+        }
+
+        public string DbName
+        {
+            get { return _DbName; }
+            set { _DbName = value; }
+        }
+
+        public string ZZEventArgs
+        {
+            get { return _ZZEventArgs; }
+            set { _ZZEventArgs = value ?? ""; }
+        }
+
+        public string ZZVIEW_STATUS_CODE
+        {
+            get { return _ZZVIEW_STATUS_CODE; }
+            set { _ZZVIEW_STATUS_CODE = value ?? ""; }
+        }
 
         public virtual void OnRetrieve(string cDefined_Code) { }
         public virtual void OnDefault() { }

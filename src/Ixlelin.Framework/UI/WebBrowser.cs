@@ -13,9 +13,23 @@ namespace Ixlelin.Framework.UI
         private string _Data_Viewer = "";
         private string _ACTIVE_FIELD = "";
 
-        public string UGET_CODE { get { return _UGET_CODE; } set { _UGET_CODE = value; } }
-        public string Data_Viewer { get { return _Data_Viewer; } set { _Data_Viewer = value; } }
-        public string ACTIVE_FIELD { get { return _ACTIVE_FIELD; } set { _ACTIVE_FIELD = value; } }
+        public string UGET_CODE
+        {
+            get { return _UGET_CODE; }
+            set { _UGET_CODE = value; }
+        }
+
+        public string Data_Viewer
+        {
+            get { return _Data_Viewer; }
+            set { _Data_Viewer = value; }
+        }
+
+        public string ACTIVE_FIELD
+        {
+            get { return _ACTIVE_FIELD; }
+            set { _ACTIVE_FIELD = value; }
+        }
 
         public List<string> Values(StreamContext objTrans)
         {

@@ -32,21 +32,95 @@ namespace Ixlelin.Framework.UI
         private List<string[]> _XWheres = new List<string[]>();
         private Wxf _Wxf = new Wxf();
 
-        public string ZZMUKI_EDITION { get { return _ZZMUKI_EDITION; } set { _ZZMUKI_EDITION = value; } }
-        public string Name { get { return _Name; } set { _Name = value; } }
-        public string UID_CODE { get { return _UID_CODE; } set { _UID_CODE = value; } }
-        public string USQL_CODE { get { return _USQL_CODE; } set { _USQL_CODE = value; } }
-        public string STATUS_CODE { get { return _STATUS_CODE; } set { _STATUS_CODE = value; } }
-        public bool IsRender { get { return _IsRender; } set { _IsRender = value; } }
-        public string DbName { get { return _DbName; } set { _DbName = value; } }
-        public int PageSize { get { return _PageSize; } set { _PageSize = value; } }
-        public bool WxfLook_Up { get { return _WxfLook_Up; } set { _WxfLook_Up = value; } }
-        public VContexts VIEW_STATUS { get { return _VIEW_STATUS; } set { _VIEW_STATUS = value; } }
-        public StreamContext Trans { get { return _Trans; } set { _Trans = value; } }
-        public string VIEW_STATUS_CODE { get { return _VIEW_STATUS_CODE; } set { _VIEW_STATUS_CODE = value; } }
-        public string VIEW_STAGEU_CODE { get { return _VIEW_STAGEU_CODE; } set { _VIEW_STAGEU_CODE = value; } }
-        public string ZZEventArgs { get { return _ZZEventArgs; } set { _ZZEventArgs = value; } }
-        public string Pointer_Value { get { return _Pointer_Value; } set { _Pointer_Value = value; } }
+        public string ZZMUKI_EDITION
+        {
+            get { return _ZZMUKI_EDITION; }
+            set { _ZZMUKI_EDITION = value; }
+        }
+
+        public string Name
+        {
+            get { return _Name; }
+            set { _Name = value; }
+        }
+
+        public string UID_CODE
+        {
+            get { return _UID_CODE; }
+            set { _UID_CODE = value; }
+        }
+
+        public string USQL_CODE
+        {
+            get { return _USQL_CODE; }
+            set { _USQL_CODE = value; }
+        }
+
+        public string STATUS_CODE
+        {
+            get { return _STATUS_CODE; }
+            set { _STATUS_CODE = value; }
+        }
+
+        public bool IsRender
+        {
+            get { return _IsRender; }
+            set { _IsRender = value; }
+        }
+
+        public string DbName
+        {
+            get { return _DbName; }
+            set { _DbName = value; }
+        }
+
+        public int PageSize
+        {
+            get { return _PageSize; }
+            set { _PageSize = value; }
+        }
+
+        public bool WxfLook_Up
+        {
+            get { return _WxfLook_Up; }
+            set { _WxfLook_Up = value; }
+        }
+
+        public VContexts VIEW_STATUS
+        {
+            get { return _VIEW_STATUS; }
+            set { _VIEW_STATUS = value; }
+        }
+
+        public StreamContext Trans
+        {
+            get { return _Trans; }
+            set { _Trans = value; }
+        }
+
+        public string VIEW_STATUS_CODE
+        {
+            get { return _VIEW_STATUS_CODE; }
+            set { _VIEW_STATUS_CODE = value; }
+        }
+
+        public string VIEW_STAGEU_CODE
+        {
+            get { return _VIEW_STAGEU_CODE; }
+            set { _VIEW_STAGEU_CODE = value; }
+        }
+
+        public string ZZEventArgs
+        {
+            get { return _ZZEventArgs; }
+            set { _ZZEventArgs = value; }
+        }
+
+        public string Pointer_Value
+        {
+            get { return _Pointer_Value; }
+            set { _Pointer_Value = value; }
+        }
 
         public Wxf Wxf
         {

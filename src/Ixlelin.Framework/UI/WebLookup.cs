@@ -17,11 +17,35 @@ namespace Ixlelin.Framework.UI
         private WebOption _XWebOption;
         private string _Text = "";
 
-        public string UGET_CODE { get { return _UGET_CODE; } set { _UGET_CODE = value; } }
-        public StreamContext Trans { get { return _Trans; } set { _Trans = value; } }
-        public string DbName { get { return _DbName; } set { _DbName = value; } }
-        public WebOption XWebOption { get { return _XWebOption; } set { _XWebOption = value; } }
-        public string Text { get { return _Text; } set { _Text = value ?? ""; } }
+        public string UGET_CODE
+        {
+            get { return _UGET_CODE; }
+            set { _UGET_CODE = value; }
+        }
+
+        public StreamContext Trans
+        {
+            get { return _Trans; }
+            set { _Trans = value; }
+        }
+
+        public string DbName
+        {
+            get { return _DbName; }
+            set { _DbName = value; }
+        }
+
+        public WebOption XWebOption
+        {
+            get { return _XWebOption; }
+            set { _XWebOption = value; }
+        }
+
+        public string Text
+        {
+            get { return _Text; }
+            set { _Text = value ?? ""; }
+        }
 
         public string Html(string cCaption)
         {

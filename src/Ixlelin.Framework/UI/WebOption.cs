@@ -17,11 +17,35 @@ namespace Ixlelin.Framework.UI
         private string _Text = "";
         private List<KeyValuePair<string, string>> _Options = new List<KeyValuePair<string, string>>();
 
-        public string Name { get { return _Name; } set { _Name = value; } }
-        public string STATUS_CODE { get { return _STATUS_CODE; } set { _STATUS_CODE = value; } }
-        public string VIEW_STATUS_CODE { get { return _VIEW_STATUS_CODE; } set { _VIEW_STATUS_CODE = value; } }
-        public string VIEW_STAGEU_CODE { get { return _VIEW_STAGEU_CODE; } set { _VIEW_STAGEU_CODE = value; } }
-        public string Text { get { return _Text; } set { _Text = value ?? ""; } }
+        public string Name
+        {
+            get { return _Name; }
+            set { _Name = value; }
+        }
+
+        public string STATUS_CODE
+        {
+            get { return _STATUS_CODE; }
+            set { _STATUS_CODE = value; }
+        }
+
+        public string VIEW_STATUS_CODE
+        {
+            get { return _VIEW_STATUS_CODE; }
+            set { _VIEW_STATUS_CODE = value; }
+        }
+
+        public string VIEW_STAGEU_CODE
+        {
+            get { return _VIEW_STAGEU_CODE; }
+            set { _VIEW_STAGEU_CODE = value; }
+        }
+
+        public string Text
+        {
+            get { return _Text; }
+            set { _Text = value ?? ""; }
+        }
 
         public void Add(string cValue, string cCaption)
         {

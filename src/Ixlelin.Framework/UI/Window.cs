@@ -51,16 +51,65 @@ function XDepend(field, depend) { var f = document.forms[0]; f[field].addEventLi
         private string _Template = "";
         private List<LogisticException> _Exceptions = new List<LogisticException>();
 
-        public StreamContext Trans { get { return _Trans; } set { _Trans = value; } }
-        public string DbName { get { return _DbName; } set { _DbName = value; } }
-        public string ZZLiveBlock { get { return _ZZLiveBlock; } set { _ZZLiveBlock = value; } }
-        public string LOGON_LANG { get { return _LOGON_LANG; } set { _LOGON_LANG = value; } }
-        public string VIEW_STATUS_CODE { get { return _VIEW_STATUS_CODE; } set { _VIEW_STATUS_CODE = value; } }
-        public string VIEW_STAGEU_CODE { get { return _VIEW_STAGEU_CODE; } set { _VIEW_STAGEU_CODE = value; } }
-        public XStatus WindowsStatus { get { return _WindowsStatus; } set { _WindowsStatus = value; } }
-        public string UID_CODE { get { return _UID_CODE; } set { _UID_CODE = value; } }
-        public string Template { get { return _Template; } set { _Template = value; } }
-        public List<LogisticException> Exceptions { get { return _Exceptions; } set { _Exceptions = value; } }
+        public StreamContext Trans
+        {
+            get { return _Trans; }
+            set { _Trans = value; }
+        }
+
+        public string DbName
+        {
+            get { return _DbName; }
+            set { _DbName = value; }
+        }
+
+        public string ZZLiveBlock
+        {
+            get { return _ZZLiveBlock; }
+            set { _ZZLiveBlock = value; }
+        }
+
+        public string LOGON_LANG
+        {
+            get { return _LOGON_LANG; }
+            set { _LOGON_LANG = value; }
+        }
+
+        public string VIEW_STATUS_CODE
+        {
+            get { return _VIEW_STATUS_CODE; }
+            set { _VIEW_STATUS_CODE = value; }
+        }
+
+        public string VIEW_STAGEU_CODE
+        {
+            get { return _VIEW_STAGEU_CODE; }
+            set { _VIEW_STAGEU_CODE = value; }
+        }
+
+        public XStatus WindowsStatus
+        {
+            get { return _WindowsStatus; }
+            set { _WindowsStatus = value; }
+        }
+
+        public string UID_CODE
+        {
+            get { return _UID_CODE; }
+            set { _UID_CODE = value; }
+        }
+
+        public string Template
+        {
+            get { return _Template; }
+            set { _Template = value; }
+        }
+
+        public List<LogisticException> Exceptions
+        {
+            get { return _Exceptions; }
+            set { _Exceptions = value; }
+        }
 
         public void AddPanels(WebPanels objPanels)
         {

@@ -19,8 +19,17 @@ namespace Ixlelin.Framework.UI
         private List<AComponent> _AuthObjects = new List<AComponent>();
         private List<VContexts> _Depends = new List<VContexts>();
 
-        public string UID_CODE { get { return _UID_CODE; } set { _UID_CODE = value; } }
-        public string DbName { get { return _DbName; } set { _DbName = value; } }
+        public string UID_CODE
+        {
+            get { return _UID_CODE; }
+            set { _UID_CODE = value; }
+        }
+
+        public string DbName
+        {
+            get { return _DbName; }
+            set { _DbName = value; }
+        }
 
         public List<AComponent> Objects
         {

@@ -14,8 +14,17 @@ namespace Ixlelin.Framework.UI
         private StreamContext _Trans;
         private WebPanels _Panels = new WebPanels();
 
-        public string UID_CODE { get { return _UID_CODE; } set { _UID_CODE = value; } }
-        public StreamContext Trans { get { return _Trans; } set { _Trans = value; } }
+        public string UID_CODE
+        {
+            get { return _UID_CODE; }
+            set { _UID_CODE = value; }
+        }
+
+        public StreamContext Trans
+        {
+            get { return _Trans; }
+            set { _Trans = value; }
+        }
 
         public WebPanels Panels
         {
@@ -25,10 +34,7 @@ namespace Ixlelin.Framework.UI
         public void Create()
         {
             _Panels = new WebPanels();
-            foreach (Dictionary<string, object> objRow in _Trans.Rows("SELECT * FROM ZZTAB WHERE TAB_GROUP IN (SELECT TAB_GROUP FROM ZZTAB WHERE UID_CODE = @p0) ORDER BY ORDINAL", _UID_CODE))
-            {
-                _Panels.Tabs.Add(new VContexts(objRow));
-            }
+            _Panels.Tabs.AddRange(VContexts.Rows(_Trans, "SELECT * FROM ZZTAB WHERE TAB_GROUP IN (SELECT TAB_GROUP FROM ZZTAB WHERE UID_CODE = @p0) ORDER BY ORDINAL", _UID_CODE));
         }
     }
 }

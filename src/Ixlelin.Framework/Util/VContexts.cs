@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Dot.StreamObject;
 
 namespace Ixlelin.Framework.Util
 {
@@ -20,6 +21,14 @@ namespace Ixlelin.Framework.Util
             {
                 _Values[kv.Key] = Convert.ToString(kv.Value, System.Globalization.CultureInfo.InvariantCulture);
             }
+        }
+
+        /// <summary>
+        /// 查詢結果, 每列一個 VContexts
+        /// </summary>
+        public static List<VContexts> Rows(StreamContext objTrans, string cSql, params object[] aValues)
+        {
+            return objTrans.Rows(cSql, aValues).ConvertAll(delegate(Dictionary<string, object> objRow) { return new VContexts(objRow); });
         }
 
         public string this[string cKey]
