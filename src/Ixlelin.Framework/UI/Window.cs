@@ -16,7 +16,7 @@ namespace Ixlelin.Framework.UI
 function Post(args, status, opts, clear) {
   var f = document.forms[0];
   if (args == 'DELETE' && !confirm('Delete?')) return;
-  if (clear) { var a = f.querySelectorAll('.xform .xf'); for (var i = 0; i < a.length; i++) { if (a[i].type == 'checkbox') a[i].checked = false; else a[i].value = ''; } }
+  if (clear) { var a = f.querySelectorAll('.xf'); for (var i = 0; i < a.length; i++) { if (a[i].type == 'checkbox') a[i].checked = false; else a[i].value = ''; } }
   f.ZZEventArgs.value = args; f.ZZEventStatus.value = status; f.ZZEventOpts.value = opts; f.ZZEventStage.value = f.ZZVIEW_STAGEU_CODE.value;
   f.submit();
 }
