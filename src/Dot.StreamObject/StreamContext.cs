@@ -9,7 +9,7 @@ using Mono.Data.Sqlite;
 namespace Dot.StreamObject
 {
     /// <summary>
-    /// 資料庫連線與交易 (SQLite 代替原本的 SQL Server).
+    /// 資料庫連線與交易. Stand-in: SQLite (Mono.Data.Sqlite) stands in for the SQL Server the original ran on.
     /// Writeable 時第一次存取開始交易, 直到 Commit/RollBack/Close;
     /// 非 Writeable 時每次存取各自完成, 不持有鎖定.
     /// </summary>

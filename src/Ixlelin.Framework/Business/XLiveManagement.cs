@@ -7,7 +7,7 @@ namespace Ixlelin.Framework.Business
 {
     /// <summary>
     /// 登入中的使用者 (ZZLIVE): 登入區塊 -> LOGON_ID, LOGON_LANG.
-    /// 登入服務不在此重建: 資料庫中儲存的登入列代替它.
+    /// Stand-in: the sign-in service is not rebuilt here; a stored session row (table ZZLIVE) stands in for it.
     /// </summary>
     public class XLiveManagement
     {
