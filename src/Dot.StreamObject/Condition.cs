@@ -34,8 +34,7 @@ namespace Dot.StreamObject
         public void Expression(string cColumn, string cText)
         {
             if (String.IsNullOrEmpty(cColumn)) { return; }
-            string cLike = "%" + cText.Replace("\\", "\\\\").Replace("%", "\\%").Replace("_", "\\_") + "%";
-            this.AddTerm(cColumn, " LIKE ", cLike, " ESCAPE '\\'");
+            this.AddTerm(cColumn, " LIKE ", LikePattern(cText), " ESCAPE '\\'");
         }
 
         public Condition NewCondition()
@@ -73,6 +72,14 @@ namespace Dot.StreamObject
             if (aOrs.Count > 0) { aParts.Add("(" + String.Join(" OR ", aOrs.ToArray()) + ")"); }
 
             return String.Join(" AND ", aParts.ToArray());
+        }
+
+        /// <summary>
+        /// LIKE 的樣式: 內含 cText (以 \ 跳脫 % 與 _)
+        /// </summary>
+        public static string LikePattern(string cText)
+        {
+            return "%" + cText.Replace("\\", "\\\\").Replace("%", "\\%").Replace("_", "\\_") + "%";
         }
 
         /// <summary>

@@ -54,8 +54,7 @@ namespace Ixlelin.Framework.Business
 
         private static string Like(string cColumn, string cValue)
         {
-            string cLike = "%" + cValue.Replace("\\", "\\\\").Replace("%", "\\%").Replace("_", "\\_") + "%";
-            return Condition.Column(cColumn) + " LIKE " + Literal(cLike) + " ESCAPE '\\'";
+            return Condition.Column(cColumn) + " LIKE " + Literal(Condition.LikePattern(cValue)) + " ESCAPE '\\'";
         }
 
         /// <summary>

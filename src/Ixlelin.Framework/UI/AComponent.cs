@@ -153,6 +153,14 @@ namespace Ixlelin.Framework.UI
         {
             return this.Input("text", bEditable, "");
         }
+
+        /// <summary>
+        /// 不顯示, 只送回值
+        /// </summary>
+        public string HiddenHtml()
+        {
+            return this.Input("hidden", false, "");
+        }
     }
 
     public class WebTextBox : AComponent
@@ -245,7 +253,7 @@ namespace Ixlelin.Framework.UI
     {
         public override string Html(bool bEditable)
         {
-            return this.Input("hidden", false, "");
+            return this.HiddenHtml();
         }
     }
 

@@ -186,15 +186,19 @@ namespace Ixlelin.Framework.UI
             }
             oQueryRows.Close();
 
-            int iPages = Math.Max(1, (_Wxf.Rows.Count + _PageSize - 1) / _PageSize);
-            _VIEW_STATUS["PAGE"] = Math.Max(1, Math.Min(_VIEW_STATUS.getInteger("PAGE"), iPages)).ToString();
+            _VIEW_STATUS["PAGE"] = Math.Max(1, Math.Min(_VIEW_STATUS.getInteger("PAGE"), this.Pages)).ToString();
+        }
+
+        private int Pages
+        {
+            get { return Math.Max(1, (_Wxf.Rows.Count + _PageSize - 1) / _PageSize); }
         }
 
         public string Html(ZZCaptions objCaptions)
         {
             if (!_IsRender) { return ""; }
             int iPage = _VIEW_STATUS.getInteger("PAGE");
-            int iPages = Math.Max(1, (_Wxf.Rows.Count + _PageSize - 1) / _PageSize);
+            int iPages = this.Pages;
             bool bPick = _WxfLook_Up && (_STATUS_CODE == "" || Array.IndexOf(_STATUS_CODE.Split(','), _VIEW_STATUS_CODE) >= 0);
             StringBuilder sb = new StringBuilder("<div class=\"wxf\"><input type=\"hidden\" name=\"" + _Name + "_PAGE\" value=\"" + iPage + "\" /><table id=\"" + _Name + "\"><tr>");
             foreach (AttributeMapping am in _Wxf.Columns)

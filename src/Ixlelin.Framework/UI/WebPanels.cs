@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Text;
 using Dot.StreamObject;
 using Ixlelin.Framework.Util;
 
@@ -44,13 +43,11 @@ namespace Ixlelin.Framework.UI
 
         public VContexts getVContexts(string cUID_CODE, string cKey)
         {
+            Spliter oSpliter = new Spliter(this[cUID_CODE, cKey]);
+            oSpliter.DecodeBase64 = true;
+            oSpliter.Split();
             VContexts objValues = new VContexts();
-            foreach (string cPart in this[cUID_CODE, cKey].Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
-            {
-                string cPair = Encoding.UTF8.GetString(Convert.FromBase64String(cPart));
-                int iAt = cPair.IndexOf('=');
-                if (iAt > 0) { objValues[cPair.Substring(0, iAt)] = cPair.Substring(iAt + 1); }
-            }
+            foreach (string cName in oSpliter.Keys) { objValues[cName] = oSpliter[cName]; }
             return objValues;
         }
 

@@ -72,7 +72,7 @@ namespace Ixlelin.Framework.UI
             List<AComponent> aShown = _Objects.Where(o => !o.IsHidden).OrderBy(o => o.Index).ToList();
             foreach (AComponent objComponent in _Objects.Where(o => o.IsHidden))
             {
-                sb.Append("<input type=\"hidden\" name=\"" + objComponent.Name + "\" class=\"xf\" value=\"" + HttpUtility.HtmlAttributeEncode(objComponent.Text) + "\" />");
+                sb.Append(objComponent.HiddenHtml());
             }
             Table(sb, aShown, "xform", cViewStatus);
             if (_AuthObjects.Count > 0) { Table(sb, _AuthObjects, "xauth", cViewStatus); }

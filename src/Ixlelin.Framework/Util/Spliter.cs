@@ -54,6 +54,11 @@ namespace Ixlelin.Framework.Util
             }
         }
 
+        public Dictionary<string, string>.KeyCollection Keys
+        {
+            get { return _Values.Keys; }
+        }
+
         public string this[string cKey]
         {
             get { return _Values.ContainsKey(cKey) ? _Values[cKey] : ""; }
