@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Dot.StreamObject;
+using Ixlelin.Framework.Business;
 using Ixlelin.Framework.Util;
 using Ixlelin.UserPanel;
 using Mono.Data.Sqlite;
@@ -53,10 +54,11 @@ namespace Ixlelin.MOM.Tests
         }
 
         /// <summary>
-        /// UID02813BM as the action sets it up: a Writeable context, the session and the user, then Initialize()
+        /// UID02813BM as the action sets it up: the view's session lookup, a Writeable context, the session and the user, then Initialize()
         /// </summary>
         public static UID02813BM Logic(string cLOGON_ID)
         {
+            XLiveManagement.getInstance().DbName = DB_PATH;
             StreamContext objTrans = new StreamContext(DB_PATH);
             objTrans.Writeable = true;
             _Opened.Add(objTrans);

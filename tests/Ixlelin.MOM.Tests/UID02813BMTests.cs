@@ -258,6 +258,7 @@ namespace Ixlelin.MOM.Tests
         {
             TestDb.Sql("INSERT INTO ZZDOCSPERM SELECT UID_CODE, 'CLERK', RIGHT_CODE FROM ZZDOCSPERM WHERE LOGON_ID = 'DEMO'");
             TestDb.Sql("INSERT INTO ZZDATAPERM (LOGON_ID, TABLE_NAME, SECURITY_CODE1, SECURITY_RIGHT) VALUES ('CLERK', 'MMIDTLM', 'NORTH', 30)");
+            TestDb.Sql("INSERT INTO ZZLIVE VALUES ('CLERK-BLOCK', 'CLERK', 'en')");
             UID02813BM objLogic = TestDb.Logic("CLERK");
             UID02813BE objAdded = objLogic.AddNew(TestDb.Line("MM2026120001", "P1001", "PCS", 3));
             objLogic.Trans.Commit();
@@ -271,6 +272,12 @@ namespace Ixlelin.MOM.Tests
             Assert.Equal(new[] { "MMI_DT:DataNotFd" }, Codes(TestDb.Logic("CLERK").Update(objOther)));
             objOther.Exceptions.Clear();
             Assert.Equal(new[] { "MMI_DT:DataNotFd" }, Codes(TestDb.Logic("CLERK").Delete(objOther)));
+
+            UID02813BM objSearcher = TestDb.Logic("CLERK");
+            objSearcher.ZZLiveBlock = "CLERK-BLOCK";
+            Wxf objWxf = objSearcher.Search(new XEventArgs(), new UID02813BE()).Wxf;
+            Assert.Equal(new object[] { "MM20261200010001" }, objWxf.Rows.Select(r => r["MMI_DT"]).ToArray());
+            Assert.Equal(4, TestDb.Logic("DEMO").Search(new XEventArgs(), new UID02813BE()).Wxf.Rows.Count);
         }
     }
 }

@@ -130,7 +130,17 @@ namespace Ixlelin.MOM.Tests
             string cSave = PageHost.Page(POSTED, "ZZVIEW_STATUS_CODE=ADDNEW", "ZZEventArgs=SAVE", "ZZEventStatus=VIEW", "Txt_MMIDTLM_MMI_NO=MM2026120001",
                 "Txt_MMIDTLM_ITEM_NO=P1002", "Txt_MMIDTLM_UOM_CODE=PCS", "Txt_MMIDTLM_TRANS_QTY=4");
             Assert.Contains("you have no right to add lines", cSave);
-            Assert.Contains("you have no right to open this screen", PageHost.Page("ZZLiveBlock=UNKNOWN"));
+            string cUnknown = PageHost.Page("ZZLiveBlock=UNKNOWN");
+            Assert.Contains("you have no right to open this screen", cUnknown);
+            Assert.Equal(0, GridRows(cUnknown));
+
+            TestDb.Sql("INSERT INTO ZZLIVE VALUES ('VIEWER-BLOCK', 'VIEWER', 'en'); INSERT INTO ZZDOCSPERM VALUES ('UID02813B', 'VIEWER', 'ACCESS');"
+                + "INSERT INTO ZZDATAPERM (LOGON_ID, TABLE_NAME, SECURITY_CODE1) VALUES ('VIEWER', 'MMIDTLM', 'NORTH');"
+                + "UPDATE MMIDTLM SET ZSECURITY_CODE1 = 'NORTH' WHERE MMI_DT = 'MM20261100010002'");
+            string cViewer = PageHost.Page("ZZLiveBlock=VIEWER-BLOCK");
+            Assert.Equal(1, GridRows(cViewer));
+            Assert.Contains("<td>MM20261100010002</td>", cViewer);
+            Assert.Equal(3, GridRows(PageHost.Page()));
         }
 
         [Fact]

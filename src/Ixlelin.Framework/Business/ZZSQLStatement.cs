@@ -5,7 +5,7 @@ using Dot.StreamObject;
 namespace Ixlelin.Framework.Business
 {
     /// <summary>
-    /// 讀取儲存的查詢 (ZZUSQL) 為 oZZQLite
+    /// 讀取儲存的查詢 (ZZUSQL) 為 oZZQLite, 依登入區塊使用者的資料權限 (ZZDATAPERM) 限制所讀資料表的資料
     /// </summary>
     public class ZZSQLStatement
     {
@@ -49,6 +49,20 @@ namespace Ixlelin.Framework.Business
             List<Dictionary<string, object>> aRows = _Trans.Rows("SELECT * FROM ZZUSQL WHERE USQL_CODE = @p0", cUSQL_CODE);
             if (aRows.Count == 0) { throw new LogisticException(cUSQL_CODE, "DataNotFd", cUSQL_CODE); }
             _oZZQLite = new ZZQLite(Convert.ToString(aRows[0]["SELECT_LIST"]), Convert.ToString(aRows[0]["FROM_CLAUSE"]), Convert.ToString(aRows[0]["ORDER_CLAUSE"]));
+
+            ZZDataPermission objDataPermission = new ZZDataPermission();
+            objDataPermission.Trans = _Trans;
+            objDataPermission.ZZLiveBlock = _ZZLiveBlock;
+            objDataPermission.ZZLOGON_ID = XLiveManagement.getInstance()[_ZZLiveBlock].getValue("LOGON_ID");
+            List<string> aTables = new List<string>();
+            foreach (AttributeMapping am in _oZZQLite.AttributeMappings)
+            {
+                if (am.TableName == "" || aTables.Contains(am.TableName)) { continue; }
+                aTables.Add(am.TableName);
+                objDataPermission.TABLE_NAME = am.TableName;
+                objDataPermission.DataAccessRight();
+                for (int ii = 1; ii <= 6; ii++) { _oZZQLite.AddSimpleWhereClause(am.TableName, "ZSECURITY_CODE" + ii, objDataPermission.ACCESS_AUTH.getValue("SECURITY_CODE" + ii)); }
+            }
         }
     }
 }

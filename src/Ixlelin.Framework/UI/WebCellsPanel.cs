@@ -28,6 +28,7 @@ namespace Ixlelin.Framework.UI
         private string _VIEW_STAGEU_CODE = "";
         private string _ZZEventArgs = "";
         private string _Pointer_Value = "";
+        private string _ZZLiveBlock = "";
         private List<string[]> _SimpleWheres = new List<string[]>();
         private List<string[]> _XWheres = new List<string[]>();
         private Wxf _Wxf = new Wxf();
@@ -128,10 +129,11 @@ namespace Ixlelin.Framework.UI
         }
 
         /// <summary>
-        /// 送回的頁次
+        /// 送回的頁次與登入區塊
         /// </summary>
         public void OnInit(HttpContext objHttpContext)
         {
+            _ZZLiveBlock = objHttpContext.Request["ZZLiveBlock"] ?? "";
             string cPage = objHttpContext.Request[_Name + "_PAGE"];
             if (cPage != null) { _VIEW_STATUS["PAGE"] = cPage; }
         }
@@ -147,13 +149,17 @@ namespace Ixlelin.Framework.UI
         }
 
         /// <summary>
-        /// 讀取資料 (頁次在 1 與最後一頁之間)
+        /// 讀取資料 (頁次在 1 與最後一頁之間); 沒有畫面的 ACCESS 權限時不列資料
         /// </summary>
         public void Process()
         {
+            ZZDocsPermission objDocsPermission = new ZZDocsPermission();
+            objDocsPermission.Trans = _Trans;
+            bool bAccess = objDocsPermission.AccessRight(_UID_CODE, XLiveManagement.getInstance()[_ZZLiveBlock].getValue("LOGON_ID"), "ACCESS");
             ZZSQLStatement oZZSQLStatement = new ZZSQLStatement();
             oZZSQLStatement.Trans = _Trans;
             oZZSQLStatement.UID_CODE = _UID_CODE;
+            oZZSQLStatement.ZZLiveBlock = _ZZLiveBlock;
             oZZSQLStatement.Process(_USQL_CODE);
             ZZQLite oZZQLite = oZZSQLStatement.oZZQLite;
             foreach (string[] aWhere in _SimpleWheres) { oZZQLite.AddSimpleWhereClause(aWhere[0], aWhere[1], aWhere[2]); }
@@ -169,7 +175,7 @@ namespace Ixlelin.Framework.UI
             _Wxf.XDeclareStart();
             foreach (AttributeMapping am in oZZQLite.AttributeMappings) { _Wxf.XDeclare(am); }
             _Wxf.XDeclareFinal();
-            while (!oQueryRows.EOF)
+            while (bAccess && !oQueryRows.EOF)
             {
                 _Wxf.AddNew();
                 string cPK_DATA = "";
