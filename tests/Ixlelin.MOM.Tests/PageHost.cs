@@ -42,7 +42,7 @@ namespace Ixlelin.MOM.Tests
                 foreach (string cFile in Directory.GetFiles(cDir, "*.dll")) { File.Copy(cFile, Path.Combine(cDir, "bin", Path.GetFileName(cFile)), true); }
                 _Host = (PageHost)ApplicationHost.CreateApplicationHost(typeof(PageHost), "/", cDir);
             }
-            string cQuery = Array.Exists(aValues, v => v.StartsWith("ZZLiveBlock=")) ? "IsTest=1" : "ZZLiveBlock=DEMO-LIVE-BLOCK";
+            string cQuery = Array.Exists(aValues, v => v.StartsWith("ZZLiveBlock=")) ? "" : "ZZLiveBlock=DEMO-LIVE-BLOCK";
             foreach (string cValue in aValues)
             {
                 int iAt = cValue.IndexOf('=');
