@@ -59,13 +59,21 @@ namespace Ixlelin.Framework.Business
             _ACCESS_AUTH = this.Load();
         }
 
-        private static void LimitCondition(Condition objCondition, VContexts objAuth)
+        /// <summary>
+        /// 每個有值的安全碼: 欄位 ZSECURITY_CODEn 等於 SECURITY_CODEn
+        /// </summary>
+        private static void LimitCondition(VContexts objAuth, Action<string, string> fnEquals)
         {
             for (int ii = 1; ii <= 6; ii++)
             {
                 string cCode = objAuth.getValue("SECURITY_CODE" + ii);
-                if (cCode != "") { objCondition.Equals("ZSECURITY_CODE" + ii, cCode); }
+                if (cCode != "") { fnEquals("ZSECURITY_CODE" + ii, cCode); }
             }
+        }
+
+        private static void LimitCondition(Condition objCondition, VContexts objAuth)
+        {
+            LimitCondition(objAuth, (cColumn, cCode) => objCondition.Equals(cColumn, cCode));
         }
 
         /// <summary>
@@ -74,6 +82,14 @@ namespace Ixlelin.Framework.Business
         public void AccessCondition(Condition objCondition)
         {
             LimitCondition(objCondition, this.Load());
+        }
+
+        /// <summary>
+        /// 讀取儲存的查詢: 依目前 TABLE_NAME 的安全碼, 限制該資料表的欄位
+        /// </summary>
+        public void AccessCondition(ZZQLite oZZQLite)
+        {
+            LimitCondition(this.Load(), (cColumn, cCode) => oZZQLite.AddSimpleWhereClause(_TABLE_NAME, cColumn, cCode));
         }
 
         /// <summary>

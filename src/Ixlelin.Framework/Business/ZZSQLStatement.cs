@@ -52,7 +52,6 @@ namespace Ixlelin.Framework.Business
 
             ZZDataPermission objDataPermission = new ZZDataPermission();
             objDataPermission.Trans = _Trans;
-            objDataPermission.ZZLiveBlock = _ZZLiveBlock;
             objDataPermission.ZZLOGON_ID = XLiveManagement.getInstance()[_ZZLiveBlock].getValue("LOGON_ID");
             List<string> aTables = new List<string>();
             foreach (AttributeMapping am in _oZZQLite.AttributeMappings)
@@ -60,8 +59,7 @@ namespace Ixlelin.Framework.Business
                 if (am.TableName == "" || aTables.Contains(am.TableName)) { continue; }
                 aTables.Add(am.TableName);
                 objDataPermission.TABLE_NAME = am.TableName;
-                objDataPermission.DataAccessRight();
-                for (int ii = 1; ii <= 6; ii++) { _oZZQLite.AddSimpleWhereClause(am.TableName, "ZSECURITY_CODE" + ii, objDataPermission.ACCESS_AUTH.getValue("SECURITY_CODE" + ii)); }
+                objDataPermission.AccessCondition(_oZZQLite);
             }
         }
     }
