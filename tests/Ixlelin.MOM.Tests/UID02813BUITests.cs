@@ -194,6 +194,10 @@ namespace Ixlelin.MOM.Tests
             Assert.Equal("MM20261100020001", Shown(cHeader));
             Assert.Equal(1, GridRows(cHeader));
             Assert.Contains("no line after this one", PageHost.Page(POSTED, "ZZEventArgs=RETRIEVE:NEXT", "Txt_MMIDTLM_MMI_DT=MM20261100020001"));
+
+            PageHost.Page(POSTED, "ZZEventArgs=RETRIEVE:LOOKUP", "ZZEventStatus=VIEW", "Txt_Quick_Data=KG");
+            string cOption = PageHost.Field(PageHost.Page("ZZEventArgs=RETRIEVE:ACTIVETAB"), "Txt_Quick_Field");
+            Assert.Equal("MM20261100020001", Shown(PageHost.Page(POSTED, "ZZEventArgs=RETRIEVE:LOOKUP", "ZZEventStatus=VIEW", "Txt_Quick_Field=" + cOption, "Txt_Quick_Data=paint")));
         }
 
         [Fact]

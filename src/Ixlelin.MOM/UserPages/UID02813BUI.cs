@@ -69,7 +69,7 @@ namespace Ixlelin.UserPanel {
                     _XEventArgs.Data["LOOKUP_DATA"] = _UID02813BV.ZZLookup;
                     _XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "MMI_DT";
                     _UID02813BV.ZZPanels["UID02813B", "lookup"] = _UID02813BV.ZZLookup;
-                    _UID02813BV.ZZPanels["UID02813B", "column"] = _UID02813BV.ZZLookup;
+                    _UID02813BV.ZZPanels["UID02813B", "column"] = _UID02813BV.ZZWebOption;
                 }
             }
             else if (cDefined_Code == "PICKUP") {
