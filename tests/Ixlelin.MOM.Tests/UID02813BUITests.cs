@@ -94,6 +94,12 @@ namespace Ixlelin.MOM.Tests
             string cReload = PageHost.Page("lnk_MMIDTLM_MMI_DT=MM20261100010002");
             Assert.Equal("MM20261100010002", Shown(cReload));
             Assert.Equal("9.00", PageHost.Field(cReload, "Txt_MMIDTLM_TRANS_QTY"));
+
+            TestDb.Sql("CREATE TRIGGER MMIDTLM_CLOSED BEFORE UPDATE ON MMIDTLM BEGIN SELECT RAISE(ABORT, 'lines are closed'); END");
+            string cFailed = PageHost.Page(POSTED, "ZZVIEW_STATUS_CODE=UPDATE", "ZZEventArgs=SAVE", "ZZEventStatus=VIEW", "Txt_MMIDTLM_MMI_DT=MM20261100010002",
+                "Txt_MMIDTLM_MMI_NO=MM2026110001", "Txt_MMIDTLM_ITEM_NO=P1002", "Txt_MMIDTLM_UOM_CODE=PCS", "Txt_MMIDTLM_TRANS_QTY=8");
+            Assert.Contains("lines are closed", cFailed);
+            Assert.Equal("UPDATE", PageHost.Field(cFailed, "ZZVIEW_STATUS_CODE"));
         }
 
         [Fact]

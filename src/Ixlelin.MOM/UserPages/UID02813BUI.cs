@@ -222,11 +222,13 @@ namespace Ixlelin.UserPanel {
                 }
             }
             catch (Exception ex1) {
+                _UID02813BV.Exceptions.Add(new Dot.StreamObject.LogisticException("UID02813B", ex1.Message, ""));
                 Dot.StreamObject.ZZTrace.Error(ZFILE_NAME, ex1);
                 try {
                     Trans.RollBack();
                 }
-                catch (Exception) {
+                catch (Exception ex2) {
+                    Dot.StreamObject.ZZTrace.Error(ZFILE_NAME, ex2);
                 }
             }
             finally {
