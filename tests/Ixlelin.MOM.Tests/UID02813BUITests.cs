@@ -147,6 +147,8 @@ namespace Ixlelin.MOM.Tests
             Assert.Equal(1, GridRows(cViewer));
             Assert.Contains("<td>MM20261100010002</td>", cViewer);
             Assert.Equal(3, GridRows(PageHost.Page()));
+            TestDb.Sql("UPDATE ZZUSQL SET SELECT_LIST = 'MMI_DT, TRANS_QTY' WHERE USQL_CODE = 'QID02813B'");
+            Assert.Equal(1, GridRows(PageHost.Page("ZZLiveBlock=VIEWER-BLOCK")));
         }
 
         [Fact]

@@ -1,11 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using Dot.StreamObject;
 
 namespace Ixlelin.Framework.Business
 {
     /// <summary>
-    /// 讀取儲存的查詢 (ZZUSQL) 為 oZZQLite, 依登入區塊使用者的資料權限 (ZZDATAPERM) 限制所讀資料表的資料
+    /// 讀取儲存的查詢 (ZZUSQL) 為 oZZQLite, 依登入區塊使用者的資料權限 (ZZDATAPERM) 限制 FROM 子句各資料表的資料
     /// </summary>
     public class ZZSQLStatement
     {
@@ -48,17 +49,19 @@ namespace Ixlelin.Framework.Business
         {
             List<Dictionary<string, object>> aRows = _Trans.Rows("SELECT * FROM ZZUSQL WHERE USQL_CODE = @p0", cUSQL_CODE);
             if (aRows.Count == 0) { throw new LogisticException(cUSQL_CODE, "DataNotFd", cUSQL_CODE); }
-            _oZZQLite = new ZZQLite(Convert.ToString(aRows[0]["SELECT_LIST"]), Convert.ToString(aRows[0]["FROM_CLAUSE"]), Convert.ToString(aRows[0]["ORDER_CLAUSE"]));
+            string cFromClause = Convert.ToString(aRows[0]["FROM_CLAUSE"]);
+            _oZZQLite = new ZZQLite(Convert.ToString(aRows[0]["SELECT_LIST"]), cFromClause, Convert.ToString(aRows[0]["ORDER_CLAUSE"]));
 
             ZZDataPermission objDataPermission = new ZZDataPermission();
             objDataPermission.Trans = _Trans;
             objDataPermission.ZZLOGON_ID = XLiveManagement.getInstance()[_ZZLiveBlock].getValue("LOGON_ID");
             List<string> aTables = new List<string>();
-            foreach (AttributeMapping am in _oZZQLite.AttributeMappings)
+            foreach (Match m in Regex.Matches(cFromClause, @"(?:^|,|\bJOIN)\s*(\w+)", RegexOptions.IgnoreCase))
             {
-                if (am.TableName == "" || aTables.Contains(am.TableName)) { continue; }
-                aTables.Add(am.TableName);
-                objDataPermission.TABLE_NAME = am.TableName;
+                string cTableName = m.Groups[1].Value;
+                if (aTables.Contains(cTableName)) { continue; }
+                aTables.Add(cTableName);
+                objDataPermission.TABLE_NAME = cTableName;
                 objDataPermission.AccessCondition(_oZZQLite);
             }
         }
