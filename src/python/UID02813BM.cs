@@ -474,7 +474,7 @@ namespace Ixlelin.UserPanel
 
             QueryRows oQueryRows = new QueryRows(this.Trans);
             oQueryRows.CommandText = oZZQLite.SQLStatement;
-            oQueryRows.Top = 10;
+            oQueryRows.Top = objEventArgs.Top;
             oQueryRows.Open();
 
             Wxf _Wxf = new Wxf();
