@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using Ixlelin.Framework.Util;
 using Ixlelin.UserPanel;
 using Ixlelin.Framework.UI;
-using Temp = Dot.StreamObject;
+using Dot.StreamObject;
 
 namespace Ixlelin.UserPanel {
-    public class UID02813BE : Temp.EntityObject {
+    public class UID02813BE : EntityObject {
 
         private string _MMI_NO = "";
 
-        [Temp.AttributeMapping(TableName = "MMIDTLM", ColumnName = "MMI_NO")]
+        [AttributeMapping(TableName = "MMIDTLM", ColumnName = "MMI_NO")]
         public string MMI_NO {
             get { return _MMI_NO; }
             set { _MMI_NO = value; }
@@ -18,7 +18,7 @@ namespace Ixlelin.UserPanel {
 
         private string _MMI_DT = "";
 
-        [Temp.AttributeMapping(TableName = "MMIDTLM", ColumnName = "MMI_DT")]
+        [AttributeMapping(TableName = "MMIDTLM", ColumnName = "MMI_DT")]
         public string MMI_DT {
             get { return _MMI_DT; }
             set { _MMI_DT = value; }
@@ -26,7 +26,7 @@ namespace Ixlelin.UserPanel {
 
         private string _COMP_CODE = "";
 
-        [Temp.AttributeMapping(TableName = "VARIABLE", ColumnName = "COMP_CODE")]
+        [AttributeMapping(TableName = "VARIABLE", ColumnName = "COMP_CODE")]
         public string COMP_CODE {
             get { return _COMP_CODE; }
             set { _COMP_CODE = value; }
@@ -35,7 +35,7 @@ namespace Ixlelin.UserPanel {
 
         private int _SERIAL_NO = 0;
 
-        [Temp.AttributeMapping(TableName = "MMIDTLM", ColumnName = "SERIAL_NO")]
+        [AttributeMapping(TableName = "MMIDTLM", ColumnName = "SERIAL_NO")]
         public int SERIAL_NO {
             get { return _SERIAL_NO; }
             set { _SERIAL_NO = value; }
@@ -43,7 +43,7 @@ namespace Ixlelin.UserPanel {
 
         private string _TRANS_CODE = "";
 
-        [Temp.AttributeMapping(TableName = "VARIABLE", ColumnName = "TRANS_CODE")]
+        [AttributeMapping(TableName = "VARIABLE", ColumnName = "TRANS_CODE")]
         public string TRANS_CODE {
             get { return _TRANS_CODE; }
             set { _TRANS_CODE = value; }
@@ -51,7 +51,7 @@ namespace Ixlelin.UserPanel {
 
         private string _WH_CODE = "";
 
-        [Temp.AttributeMapping(TableName = "VARIABLE", ColumnName = "WH_CODE")]
+        [AttributeMapping(TableName = "VARIABLE", ColumnName = "WH_CODE")]
         public string WH_CODE {
             get { return _WH_CODE; }
             set { _WH_CODE = value; }
@@ -59,7 +59,7 @@ namespace Ixlelin.UserPanel {
 
         private DateTime _TRANS_DATE;
 
-        [Temp.AttributeMapping(TableName = "VARIABLE", ColumnName = "TRANS_DATE")]
+        [AttributeMapping(TableName = "VARIABLE", ColumnName = "TRANS_DATE")]
         public DateTime TRANS_DATE {
             get { return _TRANS_DATE; }
             set { _TRANS_DATE = value; }
@@ -67,7 +67,7 @@ namespace Ixlelin.UserPanel {
 
         private string _ITEM_NO = "";
 
-        [Temp.AttributeMapping(TableName = "MMIDTLM", ColumnName = "ITEM_NO")]
+        [AttributeMapping(TableName = "MMIDTLM", ColumnName = "ITEM_NO")]
         public string ITEM_NO {
             get { return _ITEM_NO; }
             set { _ITEM_NO = value; }
@@ -75,7 +75,7 @@ namespace Ixlelin.UserPanel {
 
         private string _ITEM_NAME01 = "";
 
-        [Temp.AttributeMapping(TableName = "VARIABLE", ColumnName = "ITEM_NAME01")]
+        [AttributeMapping(TableName = "VARIABLE", ColumnName = "ITEM_NAME01")]
         public string ITEM_NAME01 {
             get { return _ITEM_NAME01; }
             set { _ITEM_NAME01 = value; }
@@ -83,7 +83,7 @@ namespace Ixlelin.UserPanel {
 
         private string _UOM_CODE = "";
 
-        [Temp.AttributeMapping(TableName = "MMIDTLM", ColumnName = "UOM_CODE")]
+        [AttributeMapping(TableName = "MMIDTLM", ColumnName = "UOM_CODE")]
         public string UOM_CODE {
             get { return _UOM_CODE; }
             set { _UOM_CODE = value; }
@@ -91,7 +91,7 @@ namespace Ixlelin.UserPanel {
 
         private string _ITEM_NAME02 = "";
 
-        [Temp.AttributeMapping(TableName = "VARIABLE", ColumnName = "ITEM_NAME02")]
+        [AttributeMapping(TableName = "VARIABLE", ColumnName = "ITEM_NAME02")]
         public string ITEM_NAME02 {
             get { return _ITEM_NAME02; }
             set { _ITEM_NAME02 = value; }
@@ -99,7 +99,7 @@ namespace Ixlelin.UserPanel {
 
         private string _TRANS_UDFX1 = "";
 
-        [Temp.AttributeMapping(TableName = "MMIDTLM", ColumnName = "TRANS_UDFX1")]
+        [AttributeMapping(TableName = "MMIDTLM", ColumnName = "TRANS_UDFX1")]
         public string TRANS_UDFX1 {
             get { return _TRANS_UDFX1; }
             set { _TRANS_UDFX1 = value; }
@@ -107,7 +107,7 @@ namespace Ixlelin.UserPanel {
 
         private string _TRANS_UDFX3 = "";
 
-        [Temp.AttributeMapping(TableName = "MMIDTLM", ColumnName = "TRANS_UDFX3")]
+        [AttributeMapping(TableName = "MMIDTLM", ColumnName = "TRANS_UDFX3")]
         public string TRANS_UDFX3 {
             get { return _TRANS_UDFX3; }
             set { _TRANS_UDFX3 = value; }
@@ -115,7 +115,7 @@ namespace Ixlelin.UserPanel {
 
         private string _TRANS_UDFX4 = "";
 
-        [Temp.AttributeMapping(TableName = "MMIDTLM", ColumnName = "TRANS_UDFX4")]
+        [AttributeMapping(TableName = "MMIDTLM", ColumnName = "TRANS_UDFX4")]
         public string TRANS_UDFX4 {
             get { return _TRANS_UDFX4; }
             set { _TRANS_UDFX4 = value; }
@@ -123,7 +123,7 @@ namespace Ixlelin.UserPanel {
 
         private decimal _TRANS_QTY = 0;
 
-        [Temp.AttributeMapping(TableName = "MMIDTLM", ColumnName = "TRANS_QTY")]
+        [AttributeMapping(TableName = "MMIDTLM", ColumnName = "TRANS_QTY")]
         public decimal TRANS_QTY {
             get { return _TRANS_QTY; }
             set { _TRANS_QTY = value; }
@@ -131,7 +131,7 @@ namespace Ixlelin.UserPanel {
 
         private string _TRANS_RMK = "";
 
-        [Temp.AttributeMapping(TableName = "MMIDTLM", ColumnName = "TRANS_RMK")]
+        [AttributeMapping(TableName = "MMIDTLM", ColumnName = "TRANS_RMK")]
         public string TRANS_RMK {
             get { return _TRANS_RMK; }
             set { _TRANS_RMK = value; }
@@ -139,7 +139,7 @@ namespace Ixlelin.UserPanel {
 
 
         //--State Information
-        public List<Temp.LogisticException> Exceptions = new List<Temp.LogisticException>();
+        public List<LogisticException> Exceptions = new List<LogisticException>();
 
 
         /// <summary>
@@ -162,7 +162,7 @@ namespace Ixlelin.UserPanel {
         /// <summary>
         /// 18 Web Form Information
         /// </summary>
-        private Temp.Wxf _Wxf = new Temp.Wxf();
+        private Wxf _Wxf = new Wxf();
 
         public string DATA_STATUS_CODE {
             get { return _DATA_STATUS_CODE; }
@@ -185,7 +185,7 @@ namespace Ixlelin.UserPanel {
         }
 
 
-        public Temp.Wxf Wxf {
+        public Wxf Wxf {
             get { return _Wxf; }
             set { _Wxf = value; }
         }
