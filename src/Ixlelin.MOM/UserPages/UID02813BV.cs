@@ -238,12 +238,12 @@ public class UID02813BV
 
 
         XOption objXOption = new XOption();
-        XDepend objXXDepend = new XDepend();
+        XDepend objXDepend = new XDepend();
         objXOption.UID_CODE = UID_CODE;
         objXOption.Trans = Trans;
 
-        objXXDepend.UID_CODE = UID_CODE;
-        objXXDepend.Trans = Trans;
+        objXDepend.UID_CODE = UID_CODE;
+        objXDepend.Trans = Trans;
 
         ZZCDF objZZCDF = new ZZCDF();
         objZZCDF.UID_CODE = UID_CODE;
@@ -654,8 +654,8 @@ public class UID02813BV
         objMMIDTLM_XUID_CODE.Text = "UID02813B";
         oXForm.AuthObject(objMMIDTLM_XUID_CODE);
         _Captions.Caption(UID_CODE, "lbl_XUID_CODE");
-        objXXDepend.Process();
-        oXForm.AddXDepend(objXXDepend.Depends);
+        objXDepend.Process();
+        oXForm.AddXDepend(objXDepend.Depends);
         oWindow.AddWebForm(oXForm);
 
         _WebCellsPanel.ZZMUKI_EDITION = IXLELIN_EDITION;
@@ -690,26 +690,26 @@ public class UID02813BV
         _BTNS.Process();
         objWebBTNS = _BTNS.XWebBTNS;
         
-        ZZBTNS _SABAN = new ZZBTNS();
-        _SABAN.BTNS_CODE =  "UID02813B_FUNS;Basic_VFS";
-        _SABAN.UID_CODE = UID_CODE;
-        _SABAN.BTN_CLASS_CODE = "FUNS";
-        _SABAN.Trans = Trans;
-        _SABAN.DATA_STATUS_CODE = _UID02813BEntity.DATA_STATUS_CODE;
-        _SABAN.Process();
-        if (_SABAN.BTNS != null)
+        ZZBTNS _FUNS_BTNS = new ZZBTNS();
+        _FUNS_BTNS.BTNS_CODE =  "UID02813B_FUNS;Basic_VFS";
+        _FUNS_BTNS.UID_CODE = UID_CODE;
+        _FUNS_BTNS.BTN_CLASS_CODE = "FUNS";
+        _FUNS_BTNS.Trans = Trans;
+        _FUNS_BTNS.DATA_STATUS_CODE = _UID02813BEntity.DATA_STATUS_CODE;
+        _FUNS_BTNS.Process();
+        if (_FUNS_BTNS.BTNS != null)
         {
         }
         
-        ZZBTNS _HADDAV = new ZZBTNS();
-        _HADDAV.BTNS_CODE =  "ADVANCE;UID02813B";
-        _HADDAV.UID_CODE = UID_CODE;
-        _HADDAV.BTN_CLASS_CODE = "PRINT";
-        _HADDAV.VIEW_STAGEU_CODE = ZZVIEW_STAGEU_CODE;
-        _HADDAV.Trans = Trans;
-        _HADDAV.DATA_STATUS_CODE = _UID02813BEntity.DATA_STATUS_CODE;
-        _HADDAV.Process();
-        if (_HADDAV.BTNS != null)
+        ZZBTNS _PRINT_BTNS = new ZZBTNS();
+        _PRINT_BTNS.BTNS_CODE =  "ADVANCE;UID02813B";
+        _PRINT_BTNS.UID_CODE = UID_CODE;
+        _PRINT_BTNS.BTN_CLASS_CODE = "PRINT";
+        _PRINT_BTNS.VIEW_STAGEU_CODE = ZZVIEW_STAGEU_CODE;
+        _PRINT_BTNS.Trans = Trans;
+        _PRINT_BTNS.DATA_STATUS_CODE = _UID02813BEntity.DATA_STATUS_CODE;
+        _PRINT_BTNS.Process();
+        if (_PRINT_BTNS.BTNS != null)
         {
         }
         oWindow.AddToolBar(objWebBTNS);
