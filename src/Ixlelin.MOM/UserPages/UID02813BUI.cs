@@ -204,7 +204,7 @@ namespace Ixlelin.UserPanel {
         public override void Process() {
             try {
                 Trans = new Dot.StreamObject.StreamContext(DbName);
-                Trans.Writeable = true; ;
+                Trans.Writeable = true;
                 _UID02813BM.Trans = Trans;
                 _UID02813BM.ZZLiveBlock = _UID02813BV.ZZLiveBlock;
                 _UID02813BM.Initialize();
@@ -243,7 +243,6 @@ namespace Ixlelin.UserPanel {
         public override void OnInit(HttpContext objHttpContext) {
             _UID02813BV.OnInit(objHttpContext);
             oWebWxfPanel = _UID02813BV.ZZWebCellsPanel;
-            DbName = _UID02813BV.DbName;
             DbName = _UID02813BV.DbName;
             ZZEventArgs = _UID02813BV.ZZEventArgs;
             ZZVIEW_STATUS_CODE = _UID02813BV.ZZVIEW_STATUS_CODE;
