@@ -1147,7 +1147,7 @@ namespace Ixlelin.UserPanel
         /// <summary>
         /// 自定义功能
         /// </summary>
-        public UID02813BE UserDefine(XEventArgs cMethod, UID02813BE _Entity)
+        public UID02813BE UserDefine(XEventArgs objEventArgs, UID02813BE _Entity)
         {
 
             return _Entity;
