@@ -653,7 +653,6 @@ public class UID02813BV
         objMMIDTLM_XUID_CODE.Caption = _Captions.Caption(UID_CODE, "lbl_XUID_CODE");
         objMMIDTLM_XUID_CODE.Text = "UID02813B";
         oXForm.AuthObject(objMMIDTLM_XUID_CODE);
-        _Captions.Caption(UID_CODE, "lbl_XUID_CODE");
         objXDepend.Process();
         oXForm.AddXDepend(objXDepend.Depends);
         oWindow.AddWebForm(oXForm);
@@ -767,7 +766,7 @@ public class UID02813BV
     
     
 
-    #region PublicProperity
+    #region PublicProperty
     public UID02813BE Entity
     {
         get { return _UID02813BEntity; }
