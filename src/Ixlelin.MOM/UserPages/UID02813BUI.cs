@@ -12,7 +12,7 @@ namespace Ixlelin.UserPanel {
         private const string ZFILE_NAME = "UID02813BC";
         private const string IXLELIN_EDITION = "MIN";
 
-        #region " Objectives "
+        #region " Objects "
 
         private XEventArgs _XEventArgs = new XEventArgs();
         private UID02813BM _UID02813BM = new UID02813BM();
